@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty stub; each toggle does nothing.
+/// </summary>
+public struct SquadSwitcher {
+
+	public void ToggleToSquadMember1 () {}
+	public void ToggleToSquadMember2 () {}
+	public void ToggleToSquadMember3 () {}
+	public void ToggleToSquadMember4 () {}
+}
