@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LiftFloors : MonoBehaviour {
+
+	public enum Floors { Ground, First }
+}

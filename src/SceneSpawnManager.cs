@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SceneSpawnManager : MonoBehaviour {
+
+	public enum SceneNames { EvilTeacherEscape, ToyEscape }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The escaping player's tool label.
+/// </summary>
+public class StickManEscape : MonoBehaviour {
+
+	public Text EquipedText;
+}
