@@ -17,7 +17,7 @@ public class ItemUpgradeManager
     public static string Key_cashDelta = "CashDelta";
     public static string Key_goldDelta = "GoldDelta";
 
-    public static string KEY_IS_UPGRADE_PENDING;
+    public static string KEY_IS_UPGRADE_PENDING = "IsUpgradePending";
     // to store the pending transaction temporarily
     public static string backUp = "bkp";
 
@@ -74,6 +74,7 @@ public class ItemUpgradeManager
 
     public static void UpgradeItems(MonoBehaviour obj, int pCashDelta, int pGoldDelta, Action<ServerConstants.ResponceStatusCodes, string> upgradeItemsStatusCallback)
     {
+        ServerCallHandler.UpgradeItems(obj, pCashDelta, pGoldDelta, upgradeItemsStatusCallback);
     }
 
     #endregion Public Methods ******************************************
