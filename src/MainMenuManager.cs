@@ -21,10 +21,11 @@ public class MainMenuManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Opens the store on its coin offer, as the store's own coins button does.
+	/// Brings the store in and opens its coin offer, as the store's own coins button does.
 	/// </summary>
 	public void OnAdCoinsPressed () {
 		iapScreenManager.gameObject.SetActive (true);
+		iapScreenManager.IAPScreen.MoveToPostion (0, false, 0);
 		iapScreenManager.gameObject.SendMessage ("onGetCoins");
 	}
 }
