@@ -12,6 +12,22 @@ static class Program {
 
 	// The main menu: one shop item bought with coins.
 	static void ShopExample () {
+		PreferenceManager.setPlayerCoins (500);
+		PreferenceManager.setPlayerCash (30);
+		MenuScene menu = MenuScene.Build ();
+		Host.Run (1f);
+
+		// The shop's buttons: the caps category, cap 3 (300 gold), then Yes on the confirm popup.
+		PlayerCustomizationManager shop = menu.shop;
+		shop.ShowData ("cap");
+		Debug.Log ("Shop: gold " + PreferenceManager.getPlayerCoins () + ", gems " + PreferenceManager.getPlayerCash () + " before buying cap 3");
+		shop.OpenConfirmBuyPopUp (3);
+		Host.Run (0.5f);
+		shop.BuyYesEvent ();
+		Debug.Log ("Shop: gold " + PreferenceManager.getPlayerCoins () + ", gems " + PreferenceManager.getPlayerCash () + " after buying cap 3 (wearing cap " + PreferenceManager.GetPlayerCapNum () + ")");
+		Host.Run (0.5f);
+
+		menu.Unload ();
 	}
 
 	// A level: the begin button after 5 s, the begin press, the joystick held at a diagonal.
