@@ -16,5 +16,24 @@ static class Program {
 
 	// A level: the begin button after 5 s, the begin press, the joystick held at a diagonal.
 	static void LevelExample () {
+		// Unity unloads the menu scene when the level loads; the stand-in drops everything.
+		Host.Reset ();
+		LevelScene level = LevelScene.Build (7);
+		Debug.Log ("Level " + Constants.Selected_Level + " loaded");
+
+		Host.Run (4.9f);
+		Debug.Log ("4.9 s: begin button shown " + level.beginButton.activeSelf);
+		Host.Run (0.1f);
+		Debug.Log ("5 s: begin button shown " + level.beginButton.activeSelf);
+
+		level.begin.gameObject.SendMessage ("onMissionContinuePressed");
+		Debug.Log ("Begin pressed: HUD shown " + level.hudItems.activeInHierarchy);
+
+		// The touch screen holds the movement joystick at a diagonal.
+		CnControls.CnInputManager.SetAxis ("Horizontal", 0.8f);
+		CnControls.CnInputManager.SetAxis ("Vertical", 0.8f);
+		Host.Run (0.5f);
+		Debug.Log ("Joystick (0.8, 0.8): heading " + level.player.transform.eulerAngles.y.ToString ("0.0")
+			+ ", Translate " + level.playerAnim.GetFloat ("Translate").ToString ("0.0"));
 	}
 }
