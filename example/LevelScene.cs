@@ -165,8 +165,8 @@ public class LevelScene {
 
 		// Two characters dressed through the shared materials, with their accessories.
 		s.characters = new PlayerMetaData[2];
-		s.caps = new GameObject[3];
-		s.glasses = new GameObject[3];
+		s.caps = new GameObject[MenuScene.Slots];
+		s.glasses = new GameObject[MenuScene.Slots];
 		GameObject head = Make ("Head", go.transform);
 		for (int i = 0; i < s.caps.Length; i++) {
 			s.caps[i] = Make ("Cap" + (i + 1), head.transform, false);
@@ -176,9 +176,9 @@ public class LevelScene {
 		for (int i = 0; i < types.Length; i++) {
 			types[i] = Make ("Character" + (i + 1), go.transform, i == 0);
 			s.characters[i] = types[i].AddComponent<PlayerMetaData> ();
-			s.characters[i].shirt = Art.Shirt;
-			s.characters[i].pant = Art.Pant;
-			s.characters[i].shoes = Art.Shoes;
+			s.characters[i].shirt = MenuScene.ShirtMaterial;
+			s.characters[i].pant = MenuScene.PantMaterial;
+			s.characters[i].shoes = MenuScene.ShoesMaterial;
 			s.characters[i].caps = s.caps;
 			s.characters[i].glasses = s.glasses;
 		}

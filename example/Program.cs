@@ -32,8 +32,6 @@ static class Program {
 
 	// A level: the begin button after 5 s, the begin press, the joystick held at a diagonal.
 	static void LevelExample () {
-		// Unity unloads the menu scene when the level loads; the stand-in drops everything.
-		Host.Reset ();
 		LevelScene level = LevelScene.Build (7);
 		Debug.Log ("Level " + Constants.Selected_Level + " loaded");
 
