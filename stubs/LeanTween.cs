@@ -138,6 +138,11 @@ public static class LeanTween {
 		});
 	}
 
+	// As in LeanTween: whether a tween on the object is still running.
+	public static bool isTweening (GameObject gameObject) {
+		return tweens.Exists (tween => !tween.done && tween.target == gameObject);
+	}
+
 	static float Lerp (float from, float to, float r) {
 		return r == 1f ? to : from + (to - from) * r;
 	}
