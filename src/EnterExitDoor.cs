@@ -33,7 +33,7 @@ public class EnterExitDoor : MonoBehaviour
             }
             else
             {
-                Anim.SetFloat("Translate", 1.0f);
+                Anim.SetFloat("Translate", 0f);
             }
         }
     }
