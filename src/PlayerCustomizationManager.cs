@@ -1071,7 +1071,7 @@ public class PlayerCustomizationManager : MonoBehaviour {
 		{
 			for (int i = 0; i < playerShirtID.Count; i++)
 			{
-				if(players[num].shirt.mainTexture == Resources.Load<Texture>("playerCustomize/"+itemType+ "/texture/" + "Shirt_tex" + itemNum))
+				if(players[num].shirt.mainTexture == Resources.Load<Texture>("playerCustomize/"+itemType+ "/texture/" + "Shirt_tex" + playerShirtID[i]))
 				{
 					previousShirt = players[num].shirt.mainTexture;
 				}
@@ -1090,7 +1090,7 @@ public class PlayerCustomizationManager : MonoBehaviour {
 		if (itemType == "shoes") 
 		{
 			previousShoes = players[num].shoes.mainTexture;	
-			previousShoes = players[num].shoes.mainTexture = Resources.Load<Texture>("playerCustomize/"+itemType+ "/texture/" + "tex" + itemNum);
+			players[num].shoes.mainTexture = Resources.Load<Texture>("playerCustomize/"+itemType+ "/texture/" + "tex" + itemNum);
 		}
 	}
 }
