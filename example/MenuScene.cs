@@ -90,6 +90,9 @@ public class MenuScene {
 		cloudObject.transform.position = new Vector3 (0, 100, 0);
 		cloud = cloudObject.AddComponent<CloudParallex> ();
 		cloud.speed = 1f;
+
+		// The marker other scripts look for to tell the menu scene is loaded.
+		Root ("MainMenuSceneIsLoaded").AddComponent<MainMenuSceneIsLoaded> ();
 	}
 
 	void BuildShop () {
