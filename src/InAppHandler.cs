@@ -572,7 +572,7 @@ public void verifyReceiptForAndroid(string purchaseData, string signature)
 			CashPurchased(Cash2);
 		}
 		else if(productID.Equals(InAppHandler.InAppID_Cash3)){
-			CashPurchased(Cash1);
+			CashPurchased(Cash3);
 		}
 		else if(productID.Equals(InAppHandler.InAppID_Cash4)){
 			CashPurchased(Cash4);
