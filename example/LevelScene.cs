@@ -100,6 +100,7 @@ public class LevelScene {
 		s.player.MovementJoystick = s.joystick;
 		s.player.playerMovementJoyStick = s.movementJoystick;
 		s.player.firingJoystick = s.firingJoystick;
+		BuildKit (s, cam);
 
 		// The scene is loaded: its active roots wake. The enemy waits for EnableEnemiesAndKids.
 		GameObject[] roots = { menu, s.pullPushSound.gameObject, s.fadeSound.gameObject, tutorial, points,
@@ -232,6 +233,83 @@ public class LevelScene {
 		s.begin.camReset = s.camReset;
 		s.begin.showCannibals = s.showCannibals;
 		s.begin.showPlayer = s.player.gameObject;
+	}
+
+	// The player's equipment, sounds and HUD buttons, wired as the inspector would.
+	static void BuildKit (LevelScene s, GameObject cam) {
+		Controller3DExample p = s.player;
+		Transform body = p.transform, hud = s.hudItems.transform;
+
+		// Guns: the holstered ones, the muzzle's canon, flame and water nozzles, the slingshot.
+		p.littlePanda = Make ("LittlePanda", body, false);
+		p.bat = Make ("Bat", body);
+		p.fireGun = Make ("FireGun", body, false);
+		p.waterGun = Make ("WaterGun", body, false);
+		p.switchFiring = Make ("Guns", body).AddComponent<SwitchFiring> ();
+		p.switchFiring.dummyGuns = Row ("DummyGun", p.switchFiring.transform, 2, false);
+		p.fireController = Make ("Muzzle", body).AddComponent<FireController> ();
+		p.fireController.canon = p.fireController.gameObject.AddComponent<Canon> ();
+		p.fireController.canon.bulletPrefab = Host.Prefab ("Bullet").AddComponent<Bullet> ();
+		p.fireThrower = Make ("Flame", body).AddComponent<Firethrow> ();
+		p.waterThrower = Make ("Water", body).AddComponent<Firethrow> ();
+		p.firingSound = Audio ("FiringSound", body);
+		p.slingShot = Make ("SlingShot", body, false);
+		p.slingShotLaser = Make ("SlingShotLaser", body, false);
+		p.slingShotController = p.slingShot.AddComponent<SlingShotController> ();
+		p.slingShotController.firingSound = p.firingSound;
+		p.slingShotController.bulletSpeed = 10;
+		GameObject rock = Host.Prefab ("Rock");
+		rock.AddComponent<Rigidbody> ();
+		rock.AddComponent<BulletController> ();
+		p.slingShotController.rocketConstant = rock.AddComponent<ConstantForce> ();
+
+		// Magic wand and its freeze effects, the camera's bloom and first-person switch.
+		p.magicWand = Make ("MagicWand", body, false);
+		p.freezeMagic = Make ("FreezeMagic", body, false);
+		p.magicParticles = Make ("MagicParticles", body, false);
+		p.freezeOund = Make ("FreezeOund", body, false).AddComponent<AudioSource> ();
+		p.freezeSound = Audio ("FreezeSound", body);
+		p.camBloom = cam.AddComponent<UnityStandardAssets.ImageEffects.BloomAndFlares> ();
+		p.camBloom.enabled = false;
+		p.camSwitch = cam.AddComponent<CameraSwitch> ();
+		p.camSwitch.cam = cam;
+
+		// Held in hand and sounds.
+		p.Torch = Make ("Torch", body, false);
+		p.robberyLeftHand = Make ("RobberyLeftHand", body, false);
+		p.robberyRightHand = Make ("RobberyRightHand", body, false);
+		p.cash = Make ("Cash", body, false);
+		p.basketInHand = Make ("BasketInHand", body);
+		p.temp = Make ("ExtinguisherSpray", s.hands[0].transform).AddComponent<BoxCollider> ();
+		p.temp.enabled = false;
+		p.breathingSound = Audio ("Breathing", body);
+		p.superMoveSound = Audio ("SuperMoveSound", body);
+		p.DoorUnLoadSound = Audio ("DoorUnlockSound", body);
+
+		// HUD: melee buttons with their touch colliders, the hand hint, the tool tray.
+		GameObject[] buttons = { p.ComboButton = Make ("ComboButton", hud), p.PunchButton = Make ("PunchButton", hud),
+			p.KickButton = Make ("KickButton", hud), p.SuperMoveButton = Make ("SuperMoveButton", hud) };
+		foreach (GameObject b in buttons)
+			b.AddComponent<BoxCollider> ();
+		p.HandAnim = Make ("HandAnim", hud);
+		TrySelection tray = p.tray = Make ("ToolTray", hud).AddComponent<TrySelection> ();
+		tray.Buttons = Row ("ToolButton", tray.transform, 7, true);
+		tray.Weapons = Row ("Tool", body, 4, true);
+		tray.Weaponicons = Row ("ToolIcon", tray.transform, 4, false);
+		tray.Pointer = Make ("Pointer", tray.transform);
+		tray.player = tray.gameObject.AddComponent<StickManEscape> ();
+		tray.player.EquipedText = Make ("EquipedText", tray.transform).AddComponent<UnityEngine.UI.Text> ();
+	}
+
+	static GameObject[] Row (string name, Transform parent, int count, bool active) {
+		GameObject[] row = new GameObject[count];
+		for (int i = 0; i < count; i++)
+			row[i] = Make (name + (i + 1), parent, active);
+		return row;
+	}
+
+	static AudioSource Audio (string name, Transform parent) {
+		return Make (name, parent).AddComponent<AudioSource> ();
 	}
 
 	// A new object: a root starts inactive until the scene is loaded, a child takes active.
