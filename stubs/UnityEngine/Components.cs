@@ -27,7 +27,6 @@ namespace UnityEngine
 
 		// A trigger reads back true through GetBool.
 		public void SetTrigger (string name) { parameters[name] = true; }
-		public void ResetTrigger (string name) { parameters[name] = false; }
 		public void SetBool (string name, bool value) { parameters[name] = value; }
 		public void SetInteger (string name, int value) { parameters[name] = value; }
 		public void SetFloat (string name, float value) { parameters[name] = value; }

@@ -94,7 +94,6 @@ namespace UnityEngine
 		public T GetComponent<T> () where T : class { return owner.GetComponent<T> (); }
 		public Component GetComponent (Type type) { return owner.GetComponent (type); }
 		public T[] GetComponents<T> () where T : class { return owner.GetComponents<T> (); }
-		public T GetComponentInChildren<T> () where T : class { return owner.GetComponentInChildren<T> (); }
 		public void SendMessage (string methodName, object value = null) { owner.SendMessage (methodName, value); }
 	}
 

@@ -30,7 +30,6 @@ namespace UnityEngine
 		public static void SetFloat (string key, float value) { values[key] = value; }
 		public static int GetInt (string key, int defaultValue = 0) { return Get (key, defaultValue); }
 		public static float GetFloat (string key, float defaultValue = 0f) { return Get (key, defaultValue); }
-		public static bool HasKey (string key) { return values.ContainsKey (key); }
 
 		static T Get<T> (string key, T defaultValue)
 		{

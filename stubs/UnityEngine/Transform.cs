@@ -27,14 +27,9 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
 		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler (value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		// Setting the parent keeps the world pose, as in Unity.
 		public Transform parent { get { return parentTransform; } set { SetParent (value, true); } }
-
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int index) { return children[index]; }
 
 		public void SetParent (Transform p) { SetParent (p, true); }
 
@@ -64,7 +59,6 @@ namespace UnityEngine
 		public void LookAt (Transform target) { LookAt (target.position); }
 		public void LookAt (Vector3 worldPosition) { rotation = Quaternion.LookRotation (worldPosition - position); }
 		public Vector3 TransformDirection (Vector3 direction) { return rotation * direction; }
-		public Vector3 TransformPoint (Vector3 point) { return position + rotation * point; }
 
 		// Unity 5's deprecated lookup of a direct child by name; null when there is none.
 		public Transform FindChild (string name)
