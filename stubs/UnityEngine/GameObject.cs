@@ -58,12 +58,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in components.ToArray ()) {
 				MonoBehaviour b = c as MonoBehaviour;
-				if (b == null || b.destroyed) continue;
-				if (!b.awoken) {
-					b.awoken = true;
-					Host.Call (b, "Awake");
-				}
-				if (b.isEnabled && activeInHierarchy) b.CallEnable ();
+				if (b != null && !b.destroyed) b.Wake ();
 			}
 			foreach (Transform child in ownTransform.children.ToArray ())
 				if (child.gameObject.activeSelf && activeInHierarchy) child.gameObject.Activate ();
@@ -95,11 +90,7 @@ namespace UnityEngine
 			FillSerializedDefaults (c);
 			components.Add (c);
 			MonoBehaviour b = c as MonoBehaviour;
-			if (b != null && activeInHierarchy) {
-				b.awoken = true;
-				Host.Call (b, "Awake");
-				if (b.isEnabled && activeInHierarchy) b.CallEnable ();
-			}
+			if (b != null && activeInHierarchy) b.Wake ();
 			return c;
 		}
 

@@ -177,13 +177,8 @@ namespace UnityEngine
 			return method == null ? null : Call (b, method, null);
 		}
 
-		internal static object Call (MonoBehaviour b, MethodInfo method, object value)
-		{
-			return InvokeMethod (b, method, value);
-		}
-
 		// A script's exception is logged and the frame goes on, as in Unity.
-		internal static object InvokeMethod (MonoBehaviour b, MethodInfo method, object value)
+		internal static object Call (MonoBehaviour b, MethodInfo method, object value)
 		{
 			try {
 				return method.Invoke (b, method.GetParameters ().Length == 0 ? null : new object[] { value });

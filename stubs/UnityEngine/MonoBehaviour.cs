@@ -19,6 +19,16 @@ namespace UnityEngine
 			else CallDisable ();
 		}
 
+		// Awake once, then OnEnable if enabled, when the object becomes active.
+		internal void Wake ()
+		{
+			if (!awoken) {
+				awoken = true;
+				Host.Call (this, "Awake");
+			}
+			if (isEnabled && owner.activeInHierarchy) CallEnable ();
+		}
+
 		internal void CallEnable ()
 		{
 			if (enableCalled) return;
@@ -61,7 +71,7 @@ namespace UnityEngine
 				Debug.LogError ("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			object result = Host.InvokeMethod (this, method, value);
+			object result = Host.Call (this, method, value);
 			IEnumerator routine = result as IEnumerator;
 			return routine != null ? Host.StartCoroutine (this, routine, methodName) : null;
 		}
