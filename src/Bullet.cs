@@ -44,13 +44,12 @@ public class Bullet : MonoBehaviour {
 		flownTime += Time.deltaTime;
 
 		if (target != null && target.activeSelf) {
-			Vector3 toTarget = target.transform.position - transform.position;
-			float distance = toTarget.magnitude;
+			float distance = Vector3.Distance (transform.position, target.transform.position);
 			if (distance <= tolerance || distance <= step) {
 				Hit (target);
 				return;
 			}
-			transform.position = transform.position + toTarget * (step / distance);
+			transform.position = Vector3.MoveTowards (transform.position, target.transform.position, step);
 		} else {
 			transform.position = transform.position + transform.forward * step;
 		}

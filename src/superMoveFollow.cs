@@ -36,13 +36,7 @@ public class superMoveFollow : MonoBehaviour {
 			agent.speed = speed;
 			agent.destination = target;
 		} else {
-			Vector3 toTarget = target - transform.position;
-			float distance = toTarget.magnitude;
-			float step = speed * Time.deltaTime;
-			if (distance <= step)
-				transform.position = target;
-			else
-				transform.position = transform.position + toTarget * (step / distance);
+			transform.position = Vector3.MoveTowards (transform.position, target, speed * Time.deltaTime);
 		}
 	}
 }
