@@ -124,13 +124,14 @@ public class Canon : MonoBehaviour {
 		
 	if (isFiredByPlayer) {
 			 // Player homing shots chase the first enemy-tagged object and are skipped when none
-			 // exists.
+			 // exists; enemy shots likewise need a Player-tagged object.
 			 player = GameObject.FindGameObjectWithTag("enemy");
 			if(player==null)return;
 		} 
 	else 
 		{
-			player = GameObject.FindGameObjectWithTag("Player").gameObject;
+			player = GameObject.FindGameObjectWithTag("Player");
+			if(player==null)return;
 		}
 
 		Bullet bullet = getBullet();

@@ -19,7 +19,7 @@ public class Controller3DExample : MonoBehaviour
     public float ROTATE_SPEED = 2.0f;
     // public, serialized fields
     public float movementSpeed = 5.0f;
-    public float runThreshold = 1f;
+    public float runThreshold = 0.4f;
     public GameObject cellDoor;
     public GameObject basketInScene;
     public GameObject basketInHand;
@@ -604,8 +604,8 @@ public class Controller3DExample : MonoBehaviour
                 Constants.isBlackScreenTutorial1 = false;
             }
 
-            // State 1 (run) needs a magnitude above runThreshold. With the default of 1, a full
-            // diagonal push of about 1.41 runs, but a full straight push of exactly 1 does not.
+            // State 1 (run) needs a magnitude above runThreshold. The default of 0.4 is where the
+            // Translate blend below stops cutting to 0, so a full push of 1 in any direction runs.
             if ( inputMovement.magnitude > runThreshold )
             {
 
@@ -862,6 +862,8 @@ public class Controller3DExample : MonoBehaviour
 
         do
         {
+            // The offset is added to the look direction afresh each frame, so it does not add up.
+            lookRotation = Quaternion.LookRotation(direction);
 
             // The yaw offset depends on the weapon in use: Rotation_offset for guns,
             // SlingShot_OffSet for the slingshot, joyStickOffset otherwise. Sneak mode always uses
@@ -1198,9 +1200,9 @@ public class Controller3DExample : MonoBehaviour
                 rot = new Vector3(rot.x, Mathf.LerpAngle(rot.y, -90f, Time.deltaTime), rot.z);
                 objCam.transform.eulerAngles = rot;
 
-                if ( objCam.transform.eulerAngles.y >= 89f )
+                if ( objCam.transform.eulerAngles.y >= 269f )
                 {
-                    if ( objCam.transform.eulerAngles.y <= 91f )
+                    if ( objCam.transform.eulerAngles.y <= 271f )
                     {
                         lerpCoBool = false;
                     }

@@ -135,6 +135,7 @@ public class EnemyPetrol : MonoBehaviour
             // turn.
             flag = false;
             yield return false;
+            yield break;
         }
 
         flag = false;

@@ -45,9 +45,9 @@ public class EvilCinematicsActions : MonoBehaviour
     {
         if (isCheck)
         {
-            // remainingDistance can read 0 before a path is computed, so arrival may be seen in
-            // the same frame the move starts.
-            if (agent.remainingDistance < 0.01f)
+            // remainingDistance can read 0 before a path is computed, so arrival is only checked
+            // once the path is no longer pending.
+            if (!agent.pathPending && agent.remainingDistance < 0.01f)
             {
                 PlayAnimation(Animtypes.SNEAK_IDLE);
                 transform.LookAt(princess.gameObject.transform);
@@ -66,9 +66,7 @@ public class EvilCinematicsActions : MonoBehaviour
 
     public void MoveToFinalPosition()
     {
-        // A local position is used as a world destination, which matches only when finalPos's
-        // parent sits at the world origin.
-        destPos = finalPos.transform.localPosition;
+        destPos = finalPos.transform.position;
         isCheck = true;
         agent.destination = destPos;
 

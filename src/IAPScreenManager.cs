@@ -491,6 +491,12 @@ public class IAPScreenManager : MonoBehaviour
 		GoogleIABManager.queryInventorySucceededEvent -= queryInventorySucceededEvent;
 	}
 
+	// The cash handler added in Start is removed with the screen.
+	void OnDestroy()
+	{
+		InAppHandler.CashPurchased -= UpdatePlayerCurrency;
+	}
+
     void queryInventorySucceededEvent(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
     {
         // The prices are read again shortly after a successful inventory query, not straight away.

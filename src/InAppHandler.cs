@@ -287,6 +287,8 @@ public void verifyReceiptForAndroid(string purchaseData, string signature)
 				default:
 					ServerCallHandler.PrintMessageInLog("InAppHandler: Verification Failed: " + msg);
 					Debug.Log("InAppHandler: Verification Failed: " + sku);
+					InAppCanceled = delegate{};
+					InAppCompleted = delegate{};
 					break;
 			}
 			
@@ -295,7 +297,7 @@ public void verifyReceiptForAndroid(string purchaseData, string signature)
 
 	/// <summary>
 	/// The parameter named purchase holds the verified product id. Callers of InAppCompleted fire
-	/// once, then the event is reset so the next purchase starts with no listeners.
+	/// once, then both events are reset so the next purchase starts with no listeners.
 	/// </summary>
 	void updateDataOnInAppSuccess(string purchase, string purchaseData, string signature)
 	{
@@ -304,6 +306,7 @@ public void verifyReceiptForAndroid(string purchaseData, string signature)
 		Debug.Log("InAppHandler: purchaseSucceededEvent: " + purchase);
 		InAppCompleted();
 		InAppCompleted = delegate{};
+		InAppCanceled = delegate{};
 
 
 		// Energy is consumed so it can be bought again; the flag is set one second later through
@@ -436,8 +439,9 @@ public void verifyReceiptForAndroid(string purchaseData, string signature)
 		}
 		else{
 			InAppCanceled();
-			InAppCanceled = delegate{};
 		}
+		InAppCanceled = delegate{};
+		InAppCompleted = delegate{};
 
 		
 	}

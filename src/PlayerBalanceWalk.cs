@@ -63,10 +63,12 @@ public class PlayerBalanceWalk : MonoBehaviour
 
         if (col.gameObject.tag.Equals("balanceWalkEnd"))
         {
-            // Doubling undoes the halving only if a start trigger came first; an end trigger
-            // without a start doubles the volume past its normal level.
-            leftFoot.volume = leftFoot.volume * 2;
-            rightFoot.volume = rightFoot.volume * 2;
+            // Doubling undoes the halving, so it happens only if a start trigger came first.
+            if (isCollide)
+            {
+                leftFoot.volume = leftFoot.volume * 2;
+                rightFoot.volume = rightFoot.volume * 2;
+            }
             isCollide = false;
             BalanceWalkEnd();
         }

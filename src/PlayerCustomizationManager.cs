@@ -269,9 +269,8 @@ public class PlayerCustomizationManager : MonoBehaviour {
 			}
 
 			players[num].glasses[itemNum-1].SetActive(true);
-			// The glasses choice is kept on this manager, not on the player, so it applies to
-			// whichever player is shown.
-			previoseGlasses = players[num].glasses[itemNum-1];
+			// The glasses choice is kept on each player, like previousCap.
+			players[num].previoseGlasses = players[num].glasses[itemNum-1];
 
 
 
@@ -304,11 +303,12 @@ public class PlayerCustomizationManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Leaves the shop and opens the main menu's coin offer. This object is turned off last, after
-	/// the menu buttons have been shown again.
+	/// Closes the confirm popup, leaves the shop and opens the main menu's coin offer. This object
+	/// is turned off last, after the menu buttons have been shown again.
 	/// </summary>
 	public void PlayerOutOfCurrency()
 	{
+		CLoseConfirmBuyPopUp();
 		mainCamOff = false;
 		MainMenuManager.Instance.OnAdCoinsPressed();
 		playerCustomization.SetActive(false);
@@ -996,11 +996,10 @@ public class PlayerCustomizationManager : MonoBehaviour {
 			glasses.SetActive(false);
 		}
 
-		// previoseGlasses belongs to this manager, while previousCap and previousPant belong to
-		// each player.
-		if (previoseGlasses != null) 
+		// previoseGlasses, previousCap and previousPant belong to each player.
+		if (players[num].previoseGlasses != null) 
 		{
-			previoseGlasses.SetActive(true);
+			players[num].previoseGlasses.SetActive(true);
 		}
 			
 		if (players[num].shirt != null) 
@@ -1054,7 +1053,7 @@ public class PlayerCustomizationManager : MonoBehaviour {
 			{
 				if(players[num].glasses[playerGlassesID[i]-1].activeSelf)
 				{
-					previoseGlasses = players[num].glasses[playerGlassesID[i]-1];
+					players[num].previoseGlasses = players[num].glasses[playerGlassesID[i]-1];
 				}
 			}
 
@@ -1082,14 +1081,26 @@ public class PlayerCustomizationManager : MonoBehaviour {
 
 		if (itemType == "pant") 
 		{
-			// The current trouser texture is saved before the preview texture replaces it.
-			players[num].previousPant = players[num].pant.mainTexture;	
+			// The current trouser texture is saved before the preview replaces it, if it is owned.
+			for (int i = 0; i < playerPantID.Count; i++)
+			{
+				if(players[num].pant.mainTexture == Resources.Load<Texture>("playerCustomize/"+itemType+ "/texture/" + "Jeans_tex" + playerPantID[i]))
+				{
+					players[num].previousPant = players[num].pant.mainTexture;	
+				}
+			}
 			players[num].pant.mainTexture = Resources.Load<Texture>("playerCustomize/"+itemType+ "/texture/" + "Jeans_tex" + itemNum);
 		}
 
 		if (itemType == "shoes") 
 		{
-			previousShoes = players[num].shoes.mainTexture;	
+			for (int i = 0; i < playerShoesID.Count; i++)
+			{
+				if(players[num].shoes.mainTexture == Resources.Load<Texture>("playerCustomize/"+itemType+ "/texture/" + "tex" + playerShoesID[i]))
+				{
+					previousShoes = players[num].shoes.mainTexture;	
+				}
+			}
 			players[num].shoes.mainTexture = Resources.Load<Texture>("playerCustomize/"+itemType+ "/texture/" + "tex" + itemNum);
 		}
 	}

@@ -83,6 +83,7 @@ public class TrySelection : MonoBehaviour
     public void OnHammerSelection()
     {
         Buttons[1].SetActive(true);
+        DisableAllWeapons();
         Weapons[0].SetActive(true);
     }
 

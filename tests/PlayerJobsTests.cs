@@ -71,7 +71,9 @@ public class PlayerJobsTests : System.IDisposable {
 		Yaw (45);
 		Equal (1, I ("State"));
 		Near (5.9f, F ("Translate"));
-		Stick (0, 0.5f);
+		Stick (0, 1);
+		Equal (1, I ("State"));
+		Stick (0, 0.3f);
 		Equal (0, I ("State"));
 		Equal (Follow.ObjecState.DISABLED, s.follow.State);
 		Stick (0.1f, 0.1f);
@@ -81,6 +83,12 @@ public class PlayerJobsTests : System.IDisposable {
 			M (m, Vector3.right);
 			Yaw (90);
 		}
+		// While attacking, Update no longer restarts the turn: the offset is added once.
+		p.joyStickOffset = 90;
+		p.isAttacking = true;
+		M ("FaceDirection", Vector3.forward);
+		Host.Step ();
+		Yaw (90);
 	}
 
 	[Fact]

@@ -107,9 +107,11 @@ public class ShopTests {
 		Press ("ShowItemRef", 2);
 		Press ("ShowData", "shoes");
 		Press ("ShowItemRef", 2);
+		Press ("ShowItemRef", 3);
 		Press ("ShowData", "pant");
 		Press ("ShowItemRef", 2);
-		Assert.Equal (Art + "shoes/texture/tex2", p.shoes.mainTexture.name);
+		Press ("ShowItemRef", 3);
+		Assert.Equal (Art + "shoes/texture/tex3", p.shoes.mainTexture.name);
 		Press ("CLoseConfirmBuyPopUp");
 		Assert.Equal (MenuScene.ShirtTexture1, p.shirt.mainTexture.name);
 		Assert.Equal (MenuScene.ShoesTexture1, p.shoes.mainTexture.name);
@@ -119,6 +121,15 @@ public class ShopTests {
 		menu.selectPlayer.gameObject.SendMessage ("MoveRight");
 		Press ("CLoseConfirmBuyPopUp");
 		Only (true, menu.players[1].caps);
+
+		// Each character keeps its own glasses.
+		Press ("ShowData", "glasses");
+		Press ("GetItem", 5);
+		menu.selectPlayer.gameObject.SendMessage ("MoveLeft");
+		Press ("GetItem", 2);
+		menu.selectPlayer.gameObject.SendMessage ("MoveRight");
+		Press ("CLoseConfirmBuyPopUp");
+		Only (true, menu.players[1].glasses, 4);
 	}
 
 	[Fact]
@@ -184,6 +195,8 @@ public class ShopTests {
 		Assert.False (shop.playerCustomization.activeSelf);
 		Assert.True (shop.playButton.activeSelf);
 		Assert.False (PlayerCustomizationManager.mainCamOff);
+		Assert.False (shop.confirmBuy.activeSelf);
+		MenusOn (true);
 	}
 
 	[Fact]

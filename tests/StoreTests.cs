@@ -196,7 +196,7 @@ public class StoreTests {
 		Press (s, "Offer4Selected");
 		Assert.True (Coins == 1200 && Cash == 125);
 		Assert.Equal ("125", S.gemText.text);
-		Assert.True (Ga (":AddGold:BuyGold80:Success"));
+		Assert.Single (Host.Log, l => l == "GAManager: DesignEvent :AddGold:BuyGold80:Success");
 		Assert.True (Starts ("InAppHandler: consumePurchaseSucceededEvent: <GooglePurchase> productId: " + Gem1));
 		Assert.True (Starts ("GAManager: BusinessEvent amount: 100, itemType: gems,, itemId: " + Gem1));
 
@@ -297,5 +297,12 @@ public class StoreTests {
 		Open ();
 		m.inApp.gameObject.SendMessage ("purchaseSuccessfulEvent_iOS", InAppHandler.InAppID_Cash3);
 		Assert.True (Has ("Coins bought4200") && Coins == 1200 && Cash == 45);
+
+		// A destroyed store no longer updates its labels.
+		Object.Destroy (S.gameObject);
+		Host.Step ();
+		S.gemText.text = "";
+		m.inApp.gameObject.SendMessage ("purchaseSuccessfulEvent_iOS", InAppHandler.InAppID_Cash3);
+		Assert.Equal ("", S.gemText.text);
 	}
 }

@@ -171,22 +171,27 @@ namespace UnityEngine
 
 	// Unity 5 keeps NavMeshAgent in UnityEngine. Walks straight toward its destination at speed,
 	// stopping exactly on it; still until a destination is set.
+	// A new destination's path is computed at the agent's next step; until then pathPending is true
+	// and remainingDistance still measures the old path (0 when there was none).
 	public class NavMeshAgent : Behaviour
 	{
-		Vector3 target;
+		Vector3 target, requested;
 		bool hasDestination;
 
 		public float speed = 3.5f;
 
+		public bool pathPending { get; private set; }
+
 		public Vector3 destination {
-			get { return hasDestination ? target : transform.position; }
-			set { target = value; hasDestination = true; }
+			get { return pathPending ? requested : hasDestination ? target : transform.position; }
+			set { requested = value; pathPending = true; }
 		}
 
 		public float remainingDistance { get { return hasDestination ? Vector3.Distance (transform.position, target) : 0f; } }
 
 		internal void Move (float deltaTime)
 		{
+			if (pathPending) { target = requested; hasDestination = true; pathPending = false; }
 			if (hasDestination) transform.position = Vector3.MoveTowards (transform.position, target, speed * deltaTime);
 		}
 	}
