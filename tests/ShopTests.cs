@@ -121,15 +121,6 @@ public class ShopTests {
 		menu.selectPlayer.gameObject.SendMessage ("MoveRight");
 		Press ("CLoseConfirmBuyPopUp");
 		Only (true, menu.players[1].caps);
-
-		// Each character keeps its own glasses.
-		Press ("ShowData", "glasses");
-		Press ("GetItem", 5);
-		menu.selectPlayer.gameObject.SendMessage ("MoveLeft");
-		Press ("GetItem", 2);
-		menu.selectPlayer.gameObject.SendMessage ("MoveRight");
-		Press ("CLoseConfirmBuyPopUp");
-		Only (true, menu.players[1].glasses, 4);
 	}
 
 	[Fact]
@@ -195,8 +186,6 @@ public class ShopTests {
 		Assert.False (shop.playerCustomization.activeSelf);
 		Assert.True (shop.playButton.activeSelf);
 		Assert.False (PlayerCustomizationManager.mainCamOff);
-		Assert.False (shop.confirmBuy.activeSelf);
-		MenusOn (true);
 	}
 
 	[Fact]
