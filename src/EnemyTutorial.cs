@@ -10,34 +10,34 @@ public class EnemyTutorial : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Invoke("Function", 1f);
+        Invoke("WatchEnemy", 1f);
     }
 
-    bool flag = false;
-    GameObject obj;
+    bool isWatching = false;
+    GameObject enemy;
 
-    void Function()
+    void WatchEnemy()
     {
         // FindGameObjectWithTag returns just one enemy; with several tagged enemies, only that one
         // is affected.
-        obj = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_ENEMY);
-        flag = true;
+        enemy = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_ENEMY);
+        isWatching = true;
 
         if (PreferenceManager.getCameraTutorial() == 0)
         {
-            obj.GetComponent<EnemyPetrol>().enabled = false;
+            enemy.GetComponent<EnemyPetrol>().enabled = false;
         }
     }
 
     void Update()
     {
-        if (flag)
+        if (isWatching)
         {
             // Checked every frame until the agent is within 0.3 units, then the check stops.
-            if (obj.GetComponent<UnityEngine.NavMeshAgent>().remainingDistance < 0.3f)
+            if (enemy.GetComponent<UnityEngine.NavMeshAgent>().remainingDistance < 0.3f)
             {
-                obj.GetComponent<Animator>().SetFloat("Translate", 0);
-                flag = false;
+                enemy.GetComponent<Animator>().SetFloat("Translate", 0);
+                isWatching = false;
             }
         }
     }
