@@ -203,10 +203,9 @@ public class Controller3DExample : MonoBehaviour
 
     }
 
-    public void UpdateWeapon(int var)
+    public void UpdateWeapon(int attack)
     {
-        // var is a zero-based index into weapons and must be below weapons.Length.
-        int attack = var;
+        // attack is a zero-based index into weapons and must be below weapons.Length.
         GetComponent<AttackAnimationEventReciever>().weapon = weapons[attack];
         GetComponent<AttackAnimationEventReciever>().weapon.SetIsPlayer(true);
         weapons[attack].gameObject.SetActive(true);
@@ -1346,15 +1345,12 @@ public class Controller3DExample : MonoBehaviour
 
     IEnumerator EnableSuperMove()
     {
-        int randomVal = 0;
-        float factor = 1;
+        int step = 0;
         // 101 steps of 0.1 seconds, so about 10.1 seconds pass before the button collider is
         // re-enabled.
-        while ( randomVal <= 100 )
+        while ( step <= 100 )
         {
-            factor -= 1 * 0.01f;
-
-            randomVal++;
+            step++;
             yield return new WaitForSeconds(0.1f);
         }
         if ( SuperMoveButton != null )

@@ -44,7 +44,7 @@ public class ExplosionScript : MonoBehaviour
             StartCoroutine(addForce(collision));
 
             // The door effect is spawned half a unit above the vault's pivot.
-            var DoorExplos = (GameObject)Instantiate(DoorExplosion, new Vector3(collision.transform.position.x, collision.transform.position.y + 0.5f, collision.transform.position.z), Quaternion.identity);
+            Instantiate(DoorExplosion, new Vector3(collision.transform.position.x, collision.transform.position.y + 0.5f, collision.transform.position.z), Quaternion.identity);
         }
     }
 

@@ -34,7 +34,6 @@ public class tutorialEnemyCatch : MonoBehaviour {
 			// player enters again.
 			local_Lock = true;
 			Constants.tutorialIncremental++;
-			GameObject byeEnemy = this.gameObject.transform.parent.gameObject;
 		}
 	}
 }
