@@ -346,10 +346,10 @@ public class Controller3DExample : MonoBehaviour
 
         // The firing joystick's axes double as the aim direction. Movement uses them whenever the
         // player is firing.
-        float dummyX = CnInputManager.GetAxis("FiringX");
-        float dummyY = CnInputManager.GetAxis("FiringY");
+        float firingX = CnInputManager.GetAxis("FiringX");
+        float firingY = CnInputManager.GetAxis("FiringY");
 
-        if ( dummyX != 0 || dummyY != 0 )
+        if ( firingX != 0 || firingY != 0 )
         {
 
         }
@@ -410,10 +410,10 @@ public class Controller3DExample : MonoBehaviour
 
         // A firing stick deflection under 0.2 on both axes counts as released. Disabled controls
         // also count as released, whatever the stick reads.
-        if ( Mathf.Abs(dummyX) < 0.2f && Mathf.Abs(dummyY) < 0.2f || !Constants.enableControls )
+        if ( Mathf.Abs(firingX) < 0.2f && Mathf.Abs(firingY) < 0.2f || !Constants.enableControls )
         {
-            dummyX = 0;
-            dummyY = 0;
+            firingX = 0;
+            firingY = 0;
             is_firing = false;
 
             is_slingShot = false;
@@ -577,7 +577,7 @@ public class Controller3DExample : MonoBehaviour
 
         }
 
-        Vector3 dir = new Vector3(dummyX, 0, dummyY);
+        Vector3 dir = new Vector3(firingX, 0, firingY);
         Vector3 inputMovement = new Vector3(x_axis, 0, y_axis);
 
         if ( !Constants.isHangingWithObject )
@@ -1162,7 +1162,7 @@ public class Controller3DExample : MonoBehaviour
         }
     }
 
-    IEnumerator DoorUnlocked(GameObject DoorToUnlocK)
+    IEnumerator DoorUnlocked(GameObject door)
     {
         // The 3 second wait lets the file animation play before the door is freed and controls
         // return.
@@ -1176,14 +1176,14 @@ public class Controller3DExample : MonoBehaviour
 
 
         DoorUnLoadSound.Play();
-        DoorToUnlocK.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
-        unloack_door_sound = DoorToUnlocK.GetComponent<AudioSource>();
+        door.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
+        unloack_door_sound = door.GetComponent<AudioSource>();
         Constants.firsttimedoorunlocked = true;
         EnableControls();
         StartCoroutine(OpenLockerDoor(DoorToUnlock));
     }
 
-    IEnumerator OpenLockerDoor(GameObject DoorToUnlocK)
+    IEnumerator OpenLockerDoor(GameObject door)
     {
         yield return new WaitForSeconds(1f);
 
@@ -1191,17 +1191,16 @@ public class Controller3DExample : MonoBehaviour
         // after each loop so the next one can run.
         if ( lockBool == true )
         {
-            GameObject objCam = DoorToUnlocK;
             while ( lerpCoBool == true )
             {
-                Vector3 rot = objCam.transform.eulerAngles;
+                Vector3 rot = door.transform.eulerAngles;
                 // Unity reports eulerAngles from 0 to 360, so a target of -90 is read back as 270.
                 rot = new Vector3(rot.x, Mathf.LerpAngle(rot.y, -90f, Time.deltaTime), rot.z);
-                objCam.transform.eulerAngles = rot;
+                door.transform.eulerAngles = rot;
 
-                if ( objCam.transform.eulerAngles.y >= 269f )
+                if ( door.transform.eulerAngles.y >= 269f )
                 {
-                    if ( objCam.transform.eulerAngles.y <= 271f )
+                    if ( door.transform.eulerAngles.y <= 271f )
                     {
                         lerpCoBool = false;
                     }
@@ -1540,9 +1539,9 @@ public class Controller3DExample : MonoBehaviour
     public void TeacherLeaveRoom()
     {
 
-        EnemyPetrol MRT = GameObject.FindObjectOfType<EnemyPetrol>();
+        EnemyPetrol teacherPetrol = GameObject.FindObjectOfType<EnemyPetrol>();
         // Requires an EnemyPetrol in the scene.
-        MRT.enabled = true;
+        teacherPetrol.enabled = true;
 
 
     }
