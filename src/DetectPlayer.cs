@@ -7,7 +7,7 @@ public class DetectPlayer : MonoBehaviour
     public Button ClimbDownBtn;
     public PlayerClimbUp PlayerClimbComponent;
     public bool climbUp = true;
-    bool flag;
+    bool climbStarted;
 
     void Start()
     {
@@ -26,7 +26,7 @@ public class DetectPlayer : MonoBehaviour
             // Skips the climb while one is running, so the trigger cannot restart it.
             if (!PlayerClimbUp.isPlayerClimbong)
             {
-                flag = true;
+                climbStarted = true;
                 PlayerClimbComponent.PlayerClimb();
             }
         }

@@ -79,7 +79,7 @@ public class EnemyPetrol : MonoBehaviour
 
     }
 
-    private bool flag = true;
+    private bool checkArrival = true;
 
 
     /// <summary>
@@ -93,9 +93,9 @@ public class EnemyPetrol : MonoBehaviour
             if (points.Length > 0)
 
             {
-                // flag is false while turn() is running, which keeps a second turn coroutine from
-                // starting during the pause.
-                if (flag && !AiController.isAlert && agent)
+                // checkArrival is false while turn() is running, which keeps a second turn coroutine
+                // from starting during the pause.
+                if (checkArrival && !AiController.isAlert && agent)
                 {
                     if (agent != null && agent.enabled && agent.remainingDistance < 1f)
                     {
@@ -131,23 +131,23 @@ public class EnemyPetrol : MonoBehaviour
     {
         if (EscortingEnemies)
         {
-            // Escorts leave flag false after this frame, so the loop above never starts another
-            // turn.
-            flag = false;
+            // Escorts leave checkArrival false after this frame, so the loop above never starts
+            // another turn.
+            checkArrival = false;
             yield return false;
             yield break;
         }
 
-        flag = false;
+        checkArrival = false;
         // The 0.1 second wait after choosing the next point lets remainingDistance update before
-        // flag reopens the arrival check.
+        // checkArrival reopens the check.
         yield return new WaitForSeconds(turningStay);
 
         GotoNextPoint();
 
         yield return new WaitForSeconds(0.1f);
 
-        flag = true;
+        checkArrival = true;
     }
 
 
