@@ -119,25 +119,25 @@ public class Canon : MonoBehaviour {
 	
 	private void followFire()
 	{
-	GameObject player;
+	GameObject target;
 	
 		
 	if (isFiredByPlayer) {
 			 // Player homing shots chase the first enemy-tagged object and are skipped when none
 			 // exists; enemy shots likewise need a Player-tagged object.
-			 player = GameObject.FindGameObjectWithTag("enemy");
-			if(player==null)return;
+			 target = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_ENEMY);
+			if(target==null)return;
 		} 
 	else 
 		{
-			player = GameObject.FindGameObjectWithTag("Player");
-			if(player==null)return;
+			target = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER);
+			if(target==null)return;
 		}
 
 		Bullet bullet = getBullet();
 		bullet.shootSpeed = bulletSpeed;
 
-		bullet.startFollowShot (player, bulletSpeed, followShotTolerance);
+		bullet.startFollowShot (target, bulletSpeed, followShotTolerance);
 	}
 
 
