@@ -84,10 +84,10 @@ public class AtheleDeathController : MonoBehaviour
                 GameObject[] enemies = GameObject.FindGameObjectsWithTag(Constants.TANK3D_TAG_ENEMY);
                 for (int i = 0; i < enemies.Length; i++)
                 {
-                    var scripts = enemies[i].GetComponent<SuperMove>();
+                    var superMove = enemies[i].GetComponent<SuperMove>();
                     // Any enemy without SuperMove throws here; the catch below logs it and skips
                     // the rest of the resume steps.
-                    scripts.enabled = true;
+                    superMove.enabled = true;
                     enemies[i].gameObject.GetComponent<UnityEngine.NavMeshAgent>().enabled = true;
                     enemies[i].gameObject.GetComponent<UnityEngine.NavMeshAgent>().speed = 1;
                     enemies[i].gameObject.GetComponent<Animator>().speed = 1;
